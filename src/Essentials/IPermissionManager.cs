@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+
+namespace LibraryMobileApp.Essentials
+{
+    /// <summary>
+    /// Checks, then requests if needed, a device permission.
+    /// </summary>
+    public interface IPermissionManager
+    {
+        Task<PermissionStatus> ResquesPermission<T>() where T : Permissions.BasePermission, new();
+    }
+}

@@ -1,0 +1,13 @@
+namespace LibraryMobileApp.Notifications.Constants
+{
+    /// <summary>
+    /// Keys for values kept in the application properties.
+    /// </summary>
+    public static class LocalStorageKeys
+    {
+        public const string PushEnabled = "pushnotifications";
+        public const string PushXamarin = "xamarindevice";
+        public const string PushToken = "pushToken";
+        public const string PushPlatform = "pushPlatform";
+    }
+}

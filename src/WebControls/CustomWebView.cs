@@ -1,0 +1,145 @@
+using System;
+using Xamarin.Forms;
+using LibraryMobileApp.Contracts;
+using System.Web;
+using Xamarin.Essentials;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace LibraryMobileApp.WebControls
+{
+    public class CustomWebView : WebView
+    {
+        public CustomWebView()
+        {
+            this.Navigated += WebView_Navigated;
+            this.Navigating += WebView_Navigating;
+        }
+
+        public static readonly BindableProperty DeviceInfoProperty = BindableProperty.Create(
+            propertyName: "EventName",
+            returnType: typeof(string),
+            declaringType: typeof(string),
+            defaultValue: default,
+            defaultBindingMode: BindingMode.OneWay);
+        public string DeviceInfo
+        {
+            get { return (string)GetValue(DeviceInfoProperty); }
+            set { SetValue(DeviceInfoProperty, value); }
+        }
+
+        public static readonly BindableProperty DownloaderProperty = BindableProperty.Create(
+            propertyName: "EventName",
+            returnType: typeof(IDownloader),
+            declaringType: typeof(IDownloader),
+            defaultValue: default,
+            defaultBindingMode: BindingMode.OneWay);
+        public IDownloader Downloader
+        {
+            get { return (IDownloader)GetValue(DownloaderProperty); }
+            set { SetValue(DownloaderProperty, value); }
+        }
+
+        public static readonly BindableProperty NotificationManagerProperty = BindableProperty.Create(
+            propertyName: "EventName",
+            returnType: typeof(INotificationSettingsService),
+            declaringType: typeof(INotificationSettingsService),
+            defaultValue: default,
+            defaultBindingMode: BindingMode.OneWay);
+        public INotificationSettingsService NotificationManager
+        {
+            get { return (INotificationSettingsService)GetValue(NotificationManagerProperty); }
+            set { SetValue(NotificationManagerProperty, value); }
+        }
+
+        public Func<bool> CustomCanGoBack { get; set; }
+
+        public async void WebView_Navigating(object sender, WebNavigatingEventArgs navigatingEventArgs)
+        {
+            var webViewNonStatic = sender as WebView;
+
+            // Writing push token into webview local storage if possible
+            var networkManipulationPossible = Application.Current.Properties.Count != 0;
+            if (networkManipulationPossible)
+            {
+                webViewNonStatic.Eval($"localStorage.setItem('{"pushToken"}','{Application.Current.Properties["pushToken"]}')");
+            }
+
+            // Check if contains _file to download
+            var downloadFile = navigatingEventArgs.Url.Contains("_file");
+            var downloadFolder = navigatingEventArgs.Url.Contains("_dossier");
+            var finalUrl = navigatingEventArgs.Url.ToLower().Contains("_blank");
+            var openPhone = navigatingEventArgs.Url.ToLower().Contains("tel:");
+            var openMail = navigatingEventArgs.Url.ToLower().Contains("mailto:");
+
+            // Open it like external window
+            if (finalUrl)
+            {
+                Launcher.OpenAsync(new Uri(navigatingEventArgs.Url.Replace("_blank", "")));
+                navigatingEventArgs.Cancel = true;
+            }
+            else if (downloadFile || downloadFolder)
+            {
+                // Remove labels
+                var strFileName = (downloadFile)
+                                    ? navigatingEventArgs.Url.Replace("_file", "")
+                                    : navigatingEventArgs.Url.Replace("_dossier", "");
+
+                var final = downloadFile
+                                ? navigatingEventArgs.Url.Replace("_file", "")
+                                : navigatingEventArgs.Url.Replace("_dossier", "");
+                //Create Full Uri
+                var uri = new Uri(final);
+
+                var fileName = System.IO.Path.GetFileName(HttpUtility.ParseQueryString(uri.Query).Get("guid"));
+
+                var isPdf = fileName.Contains(".pdf");
+                var isDoc = fileName.Contains(".doc");
+
+                if (downloadFile && isPdf == false)
+                {
+                    fileName += ".pdf";
+                }
+                else if (downloadFolder && isDoc == false)
+                {
+                    fileName += ".doc";
+                }
+
+                Downloader.DownloadFile(strFileName, fileName);
+
+                //CANCEL NAV
+                navigatingEventArgs.Cancel = true;
+            }
+            else if (openPhone)
+            {
+                navigatingEventArgs.Cancel = true;
+                PhoneDialer.Open(navigatingEventArgs.Url.Replace("tel:", ""));
+            }
+            else if (openMail)
+            {
+                navigatingEventArgs.Cancel = true;
+                await Email.ComposeAsync(new EmailMessage()
+                {
+                    To = new List<string>() { navigatingEventArgs.Url.Replace("mailto:", "") }
+                });
+            }
+        }
+
+        public void WebView_Navigated(object sender, WebNavigatedEventArgs args)
+        {
+            var webViewNonStatic = sender as WebView;
+
+            // _xamarinDevice value can be a Android or IOS
+            webViewNonStatic.Eval("sessionStorage.setItem('xamarindevice','" + DeviceInfo + "')");
+
+            NotificationManager.UpdateNotificationCookie(webViewNonStatic);
+
+            var networkManipulationPossible = Application.Current.Properties.Count != 0;
+            if (networkManipulationPossible)
+            {
+                webViewNonStatic.Eval($"localStorage.setItem('{"pushToken"}','{Application.Current.Properties["pushToken"]}')");
+                webViewNonStatic.Eval($"localStorage.setItem('{"pushPlatform"}','{Application.Current.Properties["pushPlatform"]}')");
+            }
+        }
+    }
+}
