@@ -1,4 +1,5 @@
 using LibraryMobileApp.Components.Configuration;
+using LibraryMobileApp.Components.Storage;
 using LibraryMobileApp.Components.Translator;
 using LibraryMobileApp.Contracts;
 using LibraryMobileApp.Essentials;
@@ -35,6 +36,9 @@ namespace LibraryMobileApp.IoC
             TinyIoCContainer.Current.Register<IErrorViewModel, ErrorViewModel>();
             TinyIoCContainer.Current.Register<IConfigFileReader, ConfigFileReader>();
             TinyIoCContainer.Current.Register<IPermissionManager, PermissionManager>();
+            TinyIoCContainer.Current.Register<ICookieStorage, CookieStorage>();
+            TinyIoCContainer.Current.Register<IDownloader, Downloader>();
+            TinyIoCContainer.Current.Register<INotificationSettingsService, NotificationSettingsService>();
         }
     }
 }
