@@ -14,6 +14,8 @@ namespace LibraryMobileApp.WebControls
         {
             this.Navigated += WebView_Navigated;
             this.Navigating += WebView_Navigating;
+            // The platform's renderer keeps CanGoBack current.
+            this.CustomCanGoBack = () => this.CanGoBack;
         }
 
         public static readonly BindableProperty DeviceInfoProperty = BindableProperty.Create(
