@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using LibraryMobileApp.Views;
 using LibraryMobileApp.WebControls;
@@ -29,6 +30,8 @@ namespace LibraryMobileApp.Tests
         }
 
         public static Page Shown(this App app) => ((NavigationPage)app.MainPage).CurrentPage;
+
+        public static Button RetryButton(this App app) => app.Shown().Descendants().OfType<Button>().Single();
 
         public static CustomWebView WebView(this App app) => ((Library)app.Shown()).FindByName<CustomWebView>("webView");
 

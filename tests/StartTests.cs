@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Net;
 using LibraryMobileApp.Components.Storage;
 using LibraryMobileApp.Views;
@@ -40,7 +39,7 @@ namespace LibraryMobileApp.Tests
         public void RetryOpensTheLibraryOnceTheNetworkIsBack()
         {
             var app = Phone.Start(Device.iOS, NetworkAccess.None);
-            var retry = app.Shown().Descendants().OfType<Button>().Single();
+            var retry = app.RetryButton();
             Assert.Equal("Retry", retry.Text);
 
             ((IButtonController)retry).SendClicked();

@@ -29,8 +29,9 @@ namespace LibraryMobileApp.IoC
             TinyIoCContainer.Current.Register<ILanguageFactory, LanguageFactory>().AsSingleton();
             TinyIoCContainer.Current
                 .Register<ITranslator, TranslatorByResourceFile>().AsSingleton();
+            // One library page serves the app, the error page's retry and the push redirects.
+            TinyIoCContainer.Current.Register<Library>().AsSingleton();
             // Registered without AsSingleton, so each resolve may build a new instance.
-            TinyIoCContainer.Current.Register<Library>();
             TinyIoCContainer.Current.Register<ILibraryViewModel, LibraryViewModel>();
             TinyIoCContainer.Current.Register<Error>();
             TinyIoCContainer.Current.Register<IErrorViewModel, ErrorViewModel>();
