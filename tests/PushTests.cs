@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using LibraryMobileApp.Components.Translator;
+using LibraryMobileApp.Notifications;
+using Nancy.TinyIoc;
 using Plugin.FirebasePushNotification;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -66,6 +69,15 @@ namespace LibraryMobileApp.Tests
             Receive(AndroidPush("books/2"));
             Assert.Equal(2, _alerts.Count);
             Assert.Equal(Phone.UrlLibrary + "/books/1", _app.WebView().Address());
+
+            var controller = TinyIoCContainer.Current.Resolve<IFireBaseController>();
+            var translator = TinyIoCContainer.Current.Resolve<ITranslator>();
+            controller.RedirectAcceptedNotifications(new Dictionary<bool, NotificationDto>
+            {
+                [false] = new NotificationDto(translator) { Url = "books/2" },
+                [true] = new NotificationDto(translator) { Url = "books/3" }
+            });
+            Assert.Equal(Phone.UrlLibrary + "/books/3", _app.WebView().Address());
         }
 
         [Fact]

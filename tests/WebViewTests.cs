@@ -76,6 +76,9 @@ namespace LibraryMobileApp.Tests
             var scripts = new List<string>();
             ((IWebViewController)_webView).EvalRequested += (sender, eval) => scripts.Add(eval.Script);
 
+            // Another value kept before any token came.
+            _app.Properties["pushnotifications"] = true;
+            Navigate(Phone.UrlLibrary + "/account");
             Navigated();
             Assert.Equal(new[] { "sessionStorage.setItem('xamarindevice','Android')" }, scripts);
 

@@ -56,13 +56,12 @@ namespace LibraryMobileApp.Notifications
         }
 
         /// <summary>
-        /// Redirects to the first entry's URL when any entry is marked true, whichever entry comes
-        /// first.
+        /// Redirects to the URL of the entry marked true, if there is one.
         /// </summary>
         public void RedirectAcceptedNotifications(Dictionary<bool, NotificationDto> notificationsDictionary)
         {
-            if (notificationsDictionary.Select(key => key.Key).Contains(true))
-                RedirectLibraryTo(notificationsDictionary.Select(val => val.Value.Url).FirstOrDefault());
+            if (notificationsDictionary.TryGetValue(true, out var accepted))
+                RedirectLibraryTo(accepted.Url);
 
             // After showing the pop up we need to clear the cached notifications
             notificationsDictionary.Clear();

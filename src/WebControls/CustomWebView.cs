@@ -19,9 +19,9 @@ namespace LibraryMobileApp.WebControls
         }
 
         public static readonly BindableProperty DeviceInfoProperty = BindableProperty.Create(
-            propertyName: "EventName",
+            propertyName: nameof(DeviceInfo),
             returnType: typeof(string),
-            declaringType: typeof(string),
+            declaringType: typeof(CustomWebView),
             defaultValue: default,
             defaultBindingMode: BindingMode.OneWay);
         public string DeviceInfo
@@ -31,9 +31,9 @@ namespace LibraryMobileApp.WebControls
         }
 
         public static readonly BindableProperty DownloaderProperty = BindableProperty.Create(
-            propertyName: "EventName",
+            propertyName: nameof(Downloader),
             returnType: typeof(IDownloader),
-            declaringType: typeof(IDownloader),
+            declaringType: typeof(CustomWebView),
             defaultValue: default,
             defaultBindingMode: BindingMode.OneWay);
         public IDownloader Downloader
@@ -43,9 +43,9 @@ namespace LibraryMobileApp.WebControls
         }
 
         public static readonly BindableProperty NotificationManagerProperty = BindableProperty.Create(
-            propertyName: "EventName",
+            propertyName: nameof(NotificationManager),
             returnType: typeof(INotificationSettingsService),
-            declaringType: typeof(INotificationSettingsService),
+            declaringType: typeof(CustomWebView),
             defaultValue: default,
             defaultBindingMode: BindingMode.OneWay);
         public INotificationSettingsService NotificationManager
@@ -61,7 +61,7 @@ namespace LibraryMobileApp.WebControls
             var webViewNonStatic = sender as WebView;
 
             // Writing push token into webview local storage if possible
-            var networkManipulationPossible = Application.Current.Properties.Count != 0;
+            var networkManipulationPossible = Application.Current.Properties.ContainsKey("pushToken");
             if (networkManipulationPossible)
             {
                 webViewNonStatic.Eval($"localStorage.setItem('{"pushToken"}','{Application.Current.Properties["pushToken"]}')");
@@ -136,7 +136,8 @@ namespace LibraryMobileApp.WebControls
 
             NotificationManager.UpdateNotificationCookie(webViewNonStatic);
 
-            var networkManipulationPossible = Application.Current.Properties.Count != 0;
+            var networkManipulationPossible = Application.Current.Properties.ContainsKey("pushToken")
+                && Application.Current.Properties.ContainsKey("pushPlatform");
             if (networkManipulationPossible)
             {
                 webViewNonStatic.Eval($"localStorage.setItem('{"pushToken"}','{Application.Current.Properties["pushToken"]}')");
