@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using LibraryMobileApp.Components.Translator;
 using LibraryMobileApp.Contracts;
 using LibraryMobileApp.Notifications.Constants;
