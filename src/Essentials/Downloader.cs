@@ -21,7 +21,7 @@ namespace LibraryMobileApp.Essentials
 
         public async Task<bool> DownloadFile(string url, string filename)
         {
-            if (await _permissionManager.ResquesPermission<Permissions.StorageWrite>() != PermissionStatus.Granted)
+            if (await _permissionManager.RequestPermission<Permissions.StorageWrite>() != PermissionStatus.Granted)
                 return false;
 
             try

@@ -8,6 +8,6 @@ namespace LibraryMobileApp.Essentials
     /// </summary>
     public interface IPermissionManager
     {
-        Task<PermissionStatus> ResquesPermission<T>() where T : Permissions.BasePermission, new();
+        Task<PermissionStatus> RequestPermission<T>() where T : Permissions.BasePermission, new();
     }
 }

@@ -8,7 +8,7 @@ namespace LibraryMobileApp.Essentials
     /// </summary>
     public class PermissionManager : IPermissionManager
     {
-        public async Task<PermissionStatus> ResquesPermission<T>() where T : Permissions.BasePermission, new()
+        public async Task<PermissionStatus> RequestPermission<T>() where T : Permissions.BasePermission, new()
         {
             var status = await Permissions.CheckStatusAsync<T>();
 
