@@ -12,7 +12,7 @@ namespace LibraryMobileApp
         IFireBaseController firebaseController;
         Views.Library libraryPage;
 
-        bool MainThread;
+        bool isInForeground;
 
         public App()
         {
@@ -38,7 +38,7 @@ namespace LibraryMobileApp
             this.firebaseController.OnNotificationReceived += this.NotificationReceived;
 
             // The flag starts true because the app is in the foreground once constructed.
-            this.MainThread = true;
+            this.isInForeground = true;
         }
 
         protected override void OnStart()
@@ -52,20 +52,20 @@ namespace LibraryMobileApp
             // Re-read on every resume, since the push cookie may have changed while the app was in
             // the background.
             this.firebaseController.PushInformationEnabled = this.libraryPage.UpdatePushNotificationCookie();
-            this.MainThread = true;
+            this.isInForeground = true;
         }
 
         protected override void OnSleep()
         {
-            this.MainThread = false;
+            this.isInForeground = false;
         }
 
 
-        protected void NotificationReceived(Object e, NewNotificationEventArgs newNotificationEvenArgs)
+        protected void NotificationReceived(Object sender, NewNotificationEventArgs newNotificationEventArgs)
         {
             // The alert is only offered while the app is in the foreground; notifications received
             // while asleep show no prompt here.
-            if(this.MainThread == true)
+            if(this.isInForeground == true)
             {
                 // The notification event may arrive off the UI thread, and DisplayAlert must run
                 // on the main thread.
@@ -75,12 +75,12 @@ namespace LibraryMobileApp
                     // The answer is true when the user taps the view-publication button, false
                     // when dismissed.
                     bool answer = await MainPage.DisplayAlert(
-                        newNotificationEvenArgs.Notification.Title,
-                        newNotificationEvenArgs.Notification.Body,
-                        newNotificationEvenArgs.Notification.ViewPublicationTranslation,
-                        newNotificationEvenArgs.Notification.DismissTranslation);
+                        newNotificationEventArgs.Notification.Title,
+                        newNotificationEventArgs.Notification.Body,
+                        newNotificationEventArgs.Notification.ViewPublicationTranslation,
+                        newNotificationEventArgs.Notification.DismissTranslation);
 
-                    this.firebaseController.NotificationDtoDictionary.Add(answer, newNotificationEvenArgs.Notification);
+                    this.firebaseController.NotificationDtoDictionary.Add(answer, newNotificationEventArgs.Notification);
 
                     this.firebaseController
                         .RedirectAcceptedNotifications(this.firebaseController.NotificationDtoDictionary);
