@@ -4,7 +4,7 @@ using LibraryMobileApp.Contracts;
 using System.Web;
 using Xamarin.Essentials;
 using System.Collections.Generic;
-using System.Linq;
+using LibraryMobileApp.Notifications.Constants;
 
 namespace LibraryMobileApp.WebControls
 {
@@ -58,24 +58,24 @@ namespace LibraryMobileApp.WebControls
 
         public async void WebView_Navigating(object sender, WebNavigatingEventArgs navigatingEventArgs)
         {
-            var webViewNonStatic = sender as WebView;
+            var webView = sender as WebView;
 
             // Writing push token into webview local storage if possible
-            var networkManipulationPossible = Application.Current.Properties.ContainsKey("pushToken");
-            if (networkManipulationPossible)
+            var pushTokenStored = Application.Current.Properties.ContainsKey(LocalStorageKeys.PushToken);
+            if (pushTokenStored)
             {
-                webViewNonStatic.Eval($"localStorage.setItem('{"pushToken"}','{Application.Current.Properties["pushToken"]}')");
+                webView.Eval($"localStorage.setItem('{LocalStorageKeys.PushToken}','{Application.Current.Properties[LocalStorageKeys.PushToken]}')");
             }
 
             // Check if contains _file to download
             var downloadFile = navigatingEventArgs.Url.Contains("_file");
             var downloadFolder = navigatingEventArgs.Url.Contains("_dossier");
-            var finalUrl = navigatingEventArgs.Url.ToLower().Contains("_blank");
+            var openExternally = navigatingEventArgs.Url.ToLower().Contains("_blank");
             var openPhone = navigatingEventArgs.Url.ToLower().Contains("tel:");
             var openMail = navigatingEventArgs.Url.ToLower().Contains("mailto:");
 
             // Open it like external window
-            if (finalUrl)
+            if (openExternally)
             {
                 Launcher.OpenAsync(new Uri(navigatingEventArgs.Url.Replace("_blank", "")));
                 navigatingEventArgs.Cancel = true;
@@ -83,15 +83,12 @@ namespace LibraryMobileApp.WebControls
             else if (downloadFile || downloadFolder)
             {
                 // Remove labels
-                var strFileName = (downloadFile)
+                var downloadUrl = downloadFile
                                     ? navigatingEventArgs.Url.Replace("_file", "")
                                     : navigatingEventArgs.Url.Replace("_dossier", "");
 
-                var final = downloadFile
-                                ? navigatingEventArgs.Url.Replace("_file", "")
-                                : navigatingEventArgs.Url.Replace("_dossier", "");
                 //Create Full Uri
-                var uri = new Uri(final);
+                var uri = new Uri(downloadUrl);
 
                 var fileName = System.IO.Path.GetFileName(HttpUtility.ParseQueryString(uri.Query).Get("guid"));
 
@@ -107,7 +104,7 @@ namespace LibraryMobileApp.WebControls
                     fileName += ".doc";
                 }
 
-                Downloader.DownloadFile(strFileName, fileName);
+                Downloader.DownloadFile(downloadUrl, fileName);
 
                 //CANCEL NAV
                 navigatingEventArgs.Cancel = true;
@@ -129,19 +126,19 @@ namespace LibraryMobileApp.WebControls
 
         public void WebView_Navigated(object sender, WebNavigatedEventArgs args)
         {
-            var webViewNonStatic = sender as WebView;
+            var webView = sender as WebView;
 
-            // _xamarinDevice value can be a Android or IOS
-            webViewNonStatic.Eval("sessionStorage.setItem('xamarindevice','" + DeviceInfo + "')");
+            // DeviceInfo is Android or iOS
+            webView.Eval("sessionStorage.setItem('" + LocalStorageKeys.PushXamarin + "','" + DeviceInfo + "')");
 
-            NotificationManager.UpdateNotificationCookie(webViewNonStatic);
+            NotificationManager.UpdateNotificationCookie(webView);
 
-            var networkManipulationPossible = Application.Current.Properties.ContainsKey("pushToken")
-                && Application.Current.Properties.ContainsKey("pushPlatform");
-            if (networkManipulationPossible)
+            var pushTokenStored = Application.Current.Properties.ContainsKey(LocalStorageKeys.PushToken)
+                && Application.Current.Properties.ContainsKey(LocalStorageKeys.PushPlatform);
+            if (pushTokenStored)
             {
-                webViewNonStatic.Eval($"localStorage.setItem('{"pushToken"}','{Application.Current.Properties["pushToken"]}')");
-                webViewNonStatic.Eval($"localStorage.setItem('{"pushPlatform"}','{Application.Current.Properties["pushPlatform"]}')");
+                webView.Eval($"localStorage.setItem('{LocalStorageKeys.PushToken}','{Application.Current.Properties[LocalStorageKeys.PushToken]}')");
+                webView.Eval($"localStorage.setItem('{LocalStorageKeys.PushPlatform}','{Application.Current.Properties[LocalStorageKeys.PushPlatform]}')");
             }
         }
     }
