@@ -1,5 +1,6 @@
 using LibraryMobileApp.Components.Configuration;
 using LibraryMobileApp.Components.Storage;
+using LibraryMobileApp.Notifications.Constants;
 using LibraryMobileApp.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -18,8 +19,8 @@ namespace LibraryMobileApp.ViewModels
             // Offline, iOS always gets the error page, while Android still opens the library when
             // a login cookie exists for the configured library URL.
             if (config.NetworkAccess != NetworkAccess.Internet)
-                if (config.DeviceInfo == "iOS" ||
-                    (config.DeviceInfo == "Android" && !cookieStorage.HasLoginCookie(config.GetConfig().UrlLibrary)))
+                if (config.DeviceInfo == Platforms.iOS ||
+                    (config.DeviceInfo == Platforms.Android && !cookieStorage.HasLoginCookie(config.GetConfig().UrlLibrary)))
                 {
                     // The error page is pushed without animation and the library page is then
                     // skipped.
