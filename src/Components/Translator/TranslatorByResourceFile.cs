@@ -10,7 +10,7 @@ namespace LibraryMobileApp.Components.Translator
     /// </summary>
     public class TranslatorByResourceFile : ITranslator
     {
-        private TranslationsDto _dictionary;
+        private TranslationsDto _translationsData;
         private readonly IConfigFileReader _configFileReader;
         private readonly ILanguageFactory _languageFactory;
 
@@ -23,17 +23,17 @@ namespace LibraryMobileApp.Components.Translator
         public Translations LoadTranslations()
         {
             // Loads once and caches; blocks the caller until the file is read and parsed.
-            if (_dictionary == null)
+            if (_translationsData == null)
                 Task.Run(async () =>
                 {
                     using var stream= await _configFileReader.ReadConfigFile(_languageFactory.GetLanguageFilename());
                     using var reader = new StreamReader(stream);
                     var resourceFileContents = await reader.ReadToEndAsync();
-                    _dictionary = JsonConvert.DeserializeObject<TranslationsDto>(resourceFileContents);
+                    _translationsData = JsonConvert.DeserializeObject<TranslationsDto>(resourceFileContents);
                 }).Wait();
 
             // Null when the file lacks a "Translations" section.
-            return _dictionary?.Translations;
+            return _translationsData?.Translations;
         }
     }
 }
