@@ -129,7 +129,7 @@ namespace LibraryMobileApp.WebControls
             var webView = sender as WebView;
 
             // DeviceInfo is Android or iOS
-            webView.Eval("sessionStorage.setItem('" + LocalStorageKeys.PushXamarin + "','" + DeviceInfo + "')");
+            webView.Eval("sessionStorage.setItem('" + LocalStorageKeys.XamarinDevice + "','" + DeviceInfo + "')");
 
             NotificationManager.UpdateNotificationCookie(webView);
 

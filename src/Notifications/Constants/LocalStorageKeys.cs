@@ -6,7 +6,7 @@ namespace LibraryMobileApp.Notifications.Constants
     public static class LocalStorageKeys
     {
         public const string PushEnabled = "pushnotifications";
-        public const string PushXamarin = "xamarindevice";
+        public const string XamarinDevice = "xamarindevice";
         public const string PushToken = "pushToken";
         public const string PushPlatform = "pushPlatform";
     }
